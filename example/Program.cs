@@ -1,0 +1,108 @@
+// The example host, the start: builds the scene, then reads commands from standard input, one a
+// line, runs frames as the engine would, and prints what the screen would show.
+using System;
+using System.Globalization;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.UI;
+
+public static class Program
+{
+	public static void Main()
+	{
+		GameObject game = Scene.Build();
+		string line;
+		while ((line = Console.ReadLine()) != null)
+		{
+			if (line.Trim().Length == 0)
+				continue;
+			try
+			{
+				Command(game, line.Trim().Split(' '));
+			}
+			catch (Exception e)
+			{
+				Console.WriteLine("error: " + (e.InnerException ?? e).Message);
+			}
+			Show(game);
+		}
+		// The engine saves the preferences when the game quits.
+		PlayerPrefs.Save();
+	}
+
+	static float Number(string text)
+	{
+		return float.Parse(text, CultureInfo.InvariantCulture);
+	}
+
+	// A MenuController method (the button that calls it), input for one frame, or "wait S".
+	static void Command(GameObject game, string[] words)
+	{
+		switch (words[0])
+		{
+			case "wait":
+				Engine.Run(Number(words[1]));
+				return;
+			case "press":
+				Input.Press(words[1]);
+				break;
+			case "release":
+				Input.Release(words[1]);
+				break;
+			case "axis":
+				Input.SetAxis(words[1], Number(words[2]));
+				break;
+			case "key":
+				Input.Key((KeyCode)Enum.Parse(typeof(KeyCode), words[1]));
+				break;
+			case "touch":
+				Input.Touch(new Vector2(Number(words[1]), Number(words[2])));
+				break;
+			case "lift":
+				Input.Lift();
+				break;
+			default:
+				MethodInfo button = typeof(MenuController).GetMethod(words[0]);
+				if (button == null)
+					throw new ArgumentException("no such command: " + words[0]);
+				button.Invoke(game.GetComponent<MenuController>(), words.Length > 1 ? new object[] { int.Parse(words[1]) } : null);
+				break;
+		}
+		Engine.Frame();
+	}
+
+	static void Show(GameObject game)
+	{
+		GameController gc = game.GetComponent<GameController>();
+		Console.WriteLine("state: " + gc.GameState);
+		foreach (GameObject go in Engine.objects.ToArray())
+			if (go.transform.parent == null)
+				ShowTexts(go.transform, go.name);
+		if (gc.GameState != "Play" && gc.GameState != "Ending" && gc.GameState != "Reviving")
+			return;
+		foreach (GameObject hero in Engine.objects)
+			if (hero.tag == "Player" && hero.activeInHierarchy && hero.GetComponent<wsPlatformCharacter>().enabled)
+			{
+				Vector3 at = hero.transform.position;
+				string roofs = "";
+				foreach (GameObject roof in Engine.objects)
+				{
+					BoxCollider2D size = roof.transform.parent == null && roof.activeInHierarchy && roof.transform.Find("size") != null ? roof.GetComponentInChildren<BoxCollider2D>() : null;
+					if (size != null && Mathf.Abs(size.bounds.center.x - at.x) < 80)
+						roofs += " [" + size.bounds.min.x.ToString("0.0") + " .. " + size.bounds.max.x.ToString("0.0") + " top " + size.bounds.max.y.ToString("0.0") + "]";
+				}
+				Console.WriteLine("hero " + at + " velocity " + hero.GetComponent<Rigidbody2D>().velocity + " roofs" + roofs);
+			}
+	}
+
+	static void ShowTexts(Transform t, string path)
+	{
+		if (!t.gameObject.activeInHierarchy)
+			return;
+		Text text = t.GetComponent<Text>();
+		if (text != null && text.enabled)
+			Console.WriteLine(path + ": " + text.text.Replace("\n", "\\n"));
+		foreach (Transform child in t)
+			ShowTexts(child, path + "/" + child.gameObject.name);
+	}
+}
