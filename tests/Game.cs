@@ -24,13 +24,21 @@ public class Game
 		Start();
 	}
 
-	// Starts again on the preferences saved so far, as a second start would.
-	public void Start()
+	// Quits, saving the preferences as the engine does, and starts again on them.
+	public void Restart(Action beforeFirstFrame = null)
+	{
+		PlayerPrefs.Save();
+		Start(beforeFirstFrame);
+	}
+
+	void Start(Action beforeFirstFrame = null)
 	{
 		PlayerPrefs.path = prefs;
 		UnityEngine.Random.InitState(7);
 		Console.SetOut(output);
 		game = Scene.Build();
+		if (beforeFirstFrame != null)
+			beforeFirstFrame();
 		gc = game.GetComponent<GameController>();
 		mc = game.GetComponent<MenuController>();
 		Engine.Run(0.2f);
