@@ -91,7 +91,7 @@ public static class Program
 					if (size != null && Mathf.Abs(size.bounds.center.x - at.x) < 80)
 						roofs += " [" + size.bounds.min.x.ToString("0.0") + " .. " + size.bounds.max.x.ToString("0.0") + " top " + size.bounds.max.y.ToString("0.0") + "]";
 				}
-				Console.WriteLine("hero " + at + " velocity " + hero.GetComponent<Rigidbody2D>().velocity + " roofs" + roofs);
+				Console.WriteLine("hero " + at + " velocity " + hero.GetComponent<Rigidbody2D>().velocity + " camera " + Camera.main.transform.position + " roofs" + roofs);
 			}
 	}
 

@@ -71,6 +71,10 @@ public class MenuTests
 		g.mc.SelectCharacter();
 		Engine.Frame();
 		Assert.Equal("Main Menu", g.gc.GameState);
+		g.mc.showLevelSelect();
+		g.mc.ShowCharacterSelect();
+		g.mc.SelectCharacter();
+		Assert.Equal("Level Select", g.gc.GameState);
 		g.Restart();
 		Assert.Equal(3, g.mc.selectedCharacter);
 		g.mc.showGamePlay();
