@@ -98,10 +98,7 @@ public class wsPlatformCharacter : MonoBehaviour
 			steerLock = wallJumpTime;
 		}
 		else if( jump && !grounded )
-		{
-			jump = jumpsLeft > 0;
-			jumpsLeft--;
-		}
+			jump = jumpsLeft-- > 0;
 
 		if( jump )
 			velocity.y = 0;

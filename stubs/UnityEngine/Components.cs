@@ -67,7 +67,6 @@ namespace UnityEngine
 		public void SetBool(string name, bool value) { parameters[name] = value; }
 		public void SetInteger(string name, int value) { parameters[name] = value; }
 		public bool GetBool(string name) { return parameters.TryGetValue(name, out object v) && (bool)v; }
-		public int GetInteger(string name) { return parameters.TryGetValue(name, out object v) ? (int)v : 0; }
 
 		internal override Component Copy()
 		{
