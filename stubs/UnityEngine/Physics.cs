@@ -135,15 +135,17 @@ namespace UnityEngine
 							now.Add((own, other));
 						else if (!body.isKinematic && other.GetComponent<Rigidbody2D>() == null)
 						{
-							float side = o.x < o.y ? (b.center.x < other.bounds.center.x ? -o.x : o.x) : (b.center.y < other.bounds.center.y ? -o.y : o.y);
+							Vector3 away = other.bounds.center;
 							if (o.x < o.y)
 							{
+								float side = b.center.x < away.x ? -o.x : o.x;
 								go.transform.position += new Vector3(side, 0, 0);
 								if (body.velocity.x * side < 0)
 									body.velocity.x = 0;
 							}
 							else
 							{
+								float side = b.center.y < away.y ? -o.y : o.y;
 								go.transform.position += new Vector3(0, side, 0);
 								if (body.velocity.y * side < 0)
 									body.velocity.y = 0;
