@@ -91,7 +91,9 @@ public static class Program
 					if (size != null && Mathf.Abs(size.bounds.center.x - at.x) < 80)
 						roofs += " [" + size.bounds.min.x.ToString("0.0") + " .. " + size.bounds.max.x.ToString("0.0") + " top " + size.bounds.max.y.ToString("0.0") + "]";
 				}
-				Console.WriteLine("hero " + at + " velocity " + hero.GetComponent<Rigidbody2D>().velocity + " camera " + Camera.main.transform.position + " roofs" + roofs);
+				Console.WriteLine("hero " + at + " velocity " + hero.GetComponent<Rigidbody2D>().velocity + " box " + hero.GetComponent<BoxCollider2D>().size
+					+ " camera " + Camera.main.transform.position + " sky " + Camera.main.backgroundColor
+					+ " light " + GameObject.Find("Directional Light").GetComponent<Light>().intensity.ToString("0.0") + " roofs" + roofs);
 			}
 	}
 
@@ -100,8 +102,12 @@ public static class Program
 		if (!t.gameObject.activeInHierarchy)
 			return;
 		Text text = t.GetComponent<Text>();
+		Image image = t.GetComponent<Image>();
 		if (text != null && text.enabled)
 			Console.WriteLine(path + ": " + text.text.Replace("\n", "\\n"));
+		// An object under the Canvas with no text and no children shows as its path.
+		else if (text == null && t.childCount == 0 && path.StartsWith("Canvas/") && (image == null || image.enabled))
+			Console.WriteLine(path);
 		foreach (Transform child in t)
 			ShowTexts(child, path + "/" + child.gameObject.name);
 	}

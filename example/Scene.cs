@@ -182,7 +182,7 @@ public static class Scene
 		Make("Next", mc.endLevelMenu.transform, true);
 		mc.levelSelectMenu = Make("LevelSelectMenu", canvas, true);
 		Transform slide = Make("Scrollbar/Sliding Area", mc.levelSelectMenu.transform, true).transform;
-		for (int i = 1; i <= 30; i++)
+		for (int i = 1; i <= 32; i++)
 		{
 			GameObject button = Make("Level " + i, slide, true);
 			button.AddComponent<Image>();

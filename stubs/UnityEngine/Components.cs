@@ -32,9 +32,11 @@ namespace UnityEngine
 		}
 	}
 
+	// As in the engine, a light's intensity is never below 0.
 	public class Light : Behaviour
 	{
-		public float intensity = 1;
+		float level = 1;
+		public float intensity { get { return level; } set { level = Mathf.Max(0, value); } }
 		public Color color = Color.white;
 	}
 
