@@ -1,6 +1,7 @@
 // The example host, the start: builds the scene, then reads commands from standard input, one a
 // line, runs frames as the engine would, and prints what the screen would show.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Reflection;
 using UnityEngine;
@@ -80,21 +81,34 @@ public static class Program
 				ShowTexts(go.transform, go.name);
 		if (gc.GameState != "Play" && gc.GameState != "Ending" && gc.GameState != "Reviving")
 			return;
-		foreach (GameObject hero in Engine.objects)
-			if (hero.tag == "Player" && hero.activeInHierarchy && hero.GetComponent<wsPlatformCharacter>().enabled)
-			{
-				Vector3 at = hero.transform.position;
-				string roofs = "";
-				foreach (GameObject roof in Engine.objects)
-				{
-					BoxCollider2D size = roof.transform.parent == null && roof.activeInHierarchy && roof.transform.Find("size") != null ? roof.GetComponentInChildren<BoxCollider2D>() : null;
-					if (size != null && Mathf.Abs(size.bounds.center.x - at.x) < 80)
-						roofs += " [" + size.bounds.min.x.ToString("0.0") + " .. " + size.bounds.max.x.ToString("0.0") + " top " + size.bounds.max.y.ToString("0.0") + "]";
-				}
-				Console.WriteLine("hero " + at + " velocity " + hero.GetComponent<Rigidbody2D>().velocity + " box " + hero.GetComponent<BoxCollider2D>().size
-					+ " camera " + Camera.main.transform.position + " sky " + Camera.main.backgroundColor
-					+ " light " + GameObject.Find("Directional Light").GetComponent<Light>().intensity.ToString("0.0") + " roofs" + roofs);
-			}
+		GameObject hero = Hero();
+		if (hero == null)
+			return;
+		Vector3 at = hero.transform.position;
+		string roofs = "";
+		foreach (Bounds roof in Roofs())
+			if (Mathf.Abs(roof.center.x - at.x) < 80)
+				roofs += " [" + roof.min.x.ToString("0.0") + " .. " + roof.max.x.ToString("0.0") + " top " + roof.max.y.ToString("0.0") + "]";
+		Console.WriteLine("hero " + at + " velocity " + hero.GetComponent<Rigidbody2D>().velocity + " box " + hero.GetComponent<BoxCollider2D>().size
+			+ " camera " + Camera.main.transform.position + " sky " + Camera.main.backgroundColor
+			+ " light " + GameObject.Find("Directional Light").GetComponent<Light>().intensity.ToString("0.0") + " roofs" + roofs);
+	}
+
+	// The hero in play: a Player whose character is enabled.
+	public static GameObject Hero()
+	{
+		return Engine.objects.Find(o => o.tag == "Player" && o.activeInHierarchy && o.GetComponent<wsPlatformCharacter>().enabled);
+	}
+
+	// The rooftops in play, as the spans of their "size" boxes, left to right.
+	public static List<Bounds> Roofs()
+	{
+		List<Bounds> roofs = new List<Bounds>();
+		foreach (GameObject o in Engine.objects)
+			if (o.transform.parent == null && o.activeInHierarchy && o.transform.Find("size") != null)
+				roofs.Add(o.transform.Find("size").GetComponent<BoxCollider2D>().bounds);
+		roofs.Sort((a, b) => a.center.x.CompareTo(b.center.x));
+		return roofs;
 	}
 
 	static void ShowTexts(Transform t, string path)

@@ -69,7 +69,7 @@ public class EndTests
 		g.gc.characters[0].GetComponent<wsPlatformCharacter>().doubleJumps = 50;
 		g.mc.showGamePlay();
 		Play.Run(60, () => g.Text("Canvas/GamePlayMenu/Distance").StartsWith("9 "));
-		Play.Hero().transform.position = new Vector3(Play.Hero().transform.position.x, -36, 0);
+		Program.Hero().transform.position = new Vector3(Program.Hero().transform.position.x, -36, 0);
 		Engine.Run(1.1f);
 		return g;
 	}
@@ -86,12 +86,12 @@ public class EndTests
 		Assert.Equal(4, PlayerPrefs.GetInt("gems"));
 		Assert.Equal("Reviving", g.gc.GameState);
 		Assert.Equal("3", g.Text("Canvas/GamePlayMenu/ReviveCountDown"));
-		Vector3 at = Play.Hero().transform.position;
-		Assert.True(Play.Roofs().Exists(r => r.min.x < at.x && at.x < r.min.x + 1 && r.max.y < at.y && at.y < r.max.y + 1));
+		Vector3 at = Program.Hero().transform.position;
+		Assert.True(Program.Roofs().Exists(r => r.min.x < at.x && at.x < r.min.x + 1 && r.max.y < at.y && at.y < r.max.y + 1));
 		Engine.Run(3);
 		Assert.Equal("Play", g.gc.GameState);
 		Assert.Contains("music: ", g.Printed());
-		Play.Hero().transform.position = new Vector3(at.x, -36, 0);
+		Program.Hero().transform.position = new Vector3(at.x, -36, 0);
 		Engine.Run(1.1f);
 		Assert.Equal("GameOver", g.gc.GameState);
 	}
@@ -120,7 +120,7 @@ public class EndTests
 		Assert.Equal(30, GameObject.Find("HighScoreLine(Clone)").transform.position.x);
 		Assert.Equal(10, GameObject.Find("LastRunLine(Clone)").transform.position.x);
 		g.Printed();
-		Play.Run(20, () => Play.Hero().transform.position.x > 12);
+		Play.Run(20, () => Program.Hero().transform.position.x > 12);
 		Assert.Contains("sound: last run crossed", g.Printed());
 		g.mc.showLevelGamePlay();
 		Engine.Frame();

@@ -66,22 +66,6 @@ public class Game
 
 public static class Play
 {
-	public static GameObject Hero()
-	{
-		return Engine.objects.Find(o => o.tag == "Player" && o.activeInHierarchy && o.GetComponent<wsPlatformCharacter>().enabled);
-	}
-
-	// The rooftops in play, as the spans of their "size" boxes.
-	public static System.Collections.Generic.List<Bounds> Roofs()
-	{
-		System.Collections.Generic.List<Bounds> roofs = new System.Collections.Generic.List<Bounds>();
-		foreach (GameObject o in Engine.objects)
-			if (o.transform.parent == null && o.activeInHierarchy && o.transform.Find("size") != null)
-				roofs.Add(o.transform.Find("size").GetComponent<BoxCollider2D>().bounds);
-		roofs.Sort((a, b) => a.center.x.CompareTo(b.center.x));
-		return roofs;
-	}
-
 	// Runs frames for up to the given seconds, jumping at each rooftop's edge and again in the
 	// air while below the next rooftop, until done says stop.
 	public static void Run(float seconds, System.Func<bool> done = null)
@@ -89,13 +73,13 @@ public static class Play
 		float held = 0;
 		for (float t = 0; t < seconds && (done == null || !done()); t += 1 / 60f)
 		{
-			GameObject hero = Hero();
+			GameObject hero = Program.Hero();
 			if (held > 0 && (held -= 1 / 60f) <= 0)
 				Input.Release("Jump");
 			else if (hero != null && held <= 0)
 			{
 				Vector3 at = hero.transform.position;
-				System.Collections.Generic.List<Bounds> roofs = Roofs();
+				System.Collections.Generic.List<Bounds> roofs = Program.Roofs();
 				int under = roofs.FindIndex(r => r.min.x - 0.5f <= at.x && at.x <= r.max.x + 0.5f && Mathf.Abs(r.max.y - at.y) < 0.05f);
 				Bounds next = roofs.Find(r => r.min.x > at.x);
 				bool jump = under >= 0 ? roofs[under].max.x - at.x < 3 : hero.GetComponent<Rigidbody2D>().velocity.y < 0 && at.y < next.max.y + 1;

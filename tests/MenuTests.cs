@@ -78,7 +78,7 @@ public class MenuTests
 		g.Restart();
 		Assert.Equal(3, g.mc.selectedCharacter);
 		g.mc.showGamePlay();
-		Assert.Equal("Ninja(Clone)", Play.Hero().name);
+		Assert.Equal("Ninja(Clone)", Program.Hero().name);
 	}
 
 	[Fact]
@@ -147,8 +147,8 @@ public class MenuTests
 		g.mc.showLevelSelect();
 		g.mc.showSpecificLevel(0);
 		Engine.Frame();
-		Assert.Equal(lc.GetPlatformSpacing(0, 0), Play.Roofs()[1].min.x - Play.Roofs()[0].max.x, 2);
-		Assert.Equal(lc.GetPlatformHeight(0, 2), Play.Roofs()[3].max.y, 2);
+		Assert.Equal(lc.GetPlatformSpacing(0, 0), Program.Roofs()[1].min.x - Program.Roofs()[0].max.x, 2);
+		Assert.Equal(lc.GetPlatformHeight(0, 2), Program.Roofs()[3].max.y, 2);
 		Play.Run(60, () => g.gc.GameState != "Play");
 		Engine.Run(1.1f);
 		Assert.Equal("1 Simple", g.Text("Canvas/EndLevelMenu/Level Name"));

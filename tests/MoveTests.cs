@@ -20,7 +20,7 @@ public class MoveTests
 	{
 		Game g = Running();
 		Engine.Run(0.5f);
-		GameObject hero = Play.Hero();
+		GameObject hero = Program.Hero();
 		Assert.InRange(hero.transform.position.x, 10, 15);
 		Assert.Equal(0, hero.transform.position.y, 2);
 		Assert.Equal(25, hero.GetComponent<Rigidbody2D>().velocity.x);
@@ -38,8 +38,8 @@ public class MoveTests
 		Game g = Running();
 		Play.Run(3, () => g.Text("Canvas/GamePlayMenu/Distance").StartsWith("1 "));
 		Engine.Run(0.5f);
-		GameObject hero = Play.Hero();
-		Bounds second = Play.Roofs()[1];
+		GameObject hero = Program.Hero();
+		Bounds second = Program.Roofs()[1];
 		Assert.Equal("Play", g.gc.GameState);
 		Assert.InRange(hero.transform.position.x, second.min.x, second.max.x);
 		Assert.Equal(second.max.y, hero.transform.position.y, 2);
@@ -49,8 +49,8 @@ public class MoveTests
 	public void InTheAirJumpSpendsTheDoubleJumpsThenNoMore()
 	{
 		Game g = Running();
-		Rigidbody2D body = Play.Hero().GetComponent<Rigidbody2D>();
-		wsPlatformCharacter hero = Play.Hero().GetComponent<wsPlatformCharacter>();
+		Rigidbody2D body = Program.Hero().GetComponent<Rigidbody2D>();
+		wsPlatformCharacter hero = Program.Hero().GetComponent<wsPlatformCharacter>();
 		hero.move(new Vector2(1, 0), ButtonFlags.Jump);
 		Assert.Equal(20, body.velocity.y, 1);
 		body.velocity = new Vector2(25, -5);
@@ -72,7 +72,7 @@ public class MoveTests
 	{
 		Game g = Running();
 		GameObject wallRoof = (GameObject)Object.Instantiate(g.gc.platforms[3], new Vector3(100000, 0, 0), Quaternion.identity);
-		GameObject hero = Play.Hero();
+		GameObject hero = Program.Hero();
 		hero.transform.position = new Vector3(99985, -5, 0);
 		Engine.Run(1);
 		Rigidbody2D body = hero.GetComponent<Rigidbody2D>();
@@ -96,17 +96,17 @@ public class MoveTests
 		box.size = new Vector2(20, 10);
 		zone.AddComponent<wsRespawnOnExit>();
 		Engine.Run(0.3f);
-		Assert.True(Play.Hero().transform.position.x > 5);
+		Assert.True(Program.Hero().transform.position.x > 5);
 		Engine.Run(0.2f);
-		Assert.True(Play.Hero().transform.position.x < 5);
-		Assert.Equal(0, Play.Hero().transform.position.y, 1);
+		Assert.True(Program.Hero().transform.position.x < 5);
+		Assert.Equal(0, Program.Hero().transform.position.y, 1);
 	}
 
 	[Fact]
 	public void ControlsJumpDashAndCrouchOnlyWhilePlaying()
 	{
 		Game g = Running();
-		GameObject hero = Play.Hero();
+		GameObject hero = Program.Hero();
 		Rigidbody2D body = hero.GetComponent<Rigidbody2D>();
 		g.gc.GameState = "Paused";
 		Input.Press("Jump");

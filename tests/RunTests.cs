@@ -20,14 +20,14 @@ public class RunTests
 		g.gc.characters[0].GetComponent<wsPlatformCharacter>().doubleJumps = 50;
 		g.mc.showGamePlay();
 		Engine.Frame();
-		Assert.Equal(5, Play.Roofs().Count);
-		Assert.Equal(new Vector3(0, 0, 0), Play.Hero().transform.position);
+		Assert.Equal(5, Program.Roofs().Count);
+		Assert.Equal(new Vector3(0, 0, 0), Program.Hero().transform.position);
 		Assert.True(MusicPlaying(g));
 		Engine.Run(0.3f);
 		Assert.Equal(0.05f, Time.timeScale);
 		Assert.Matches("^0 - [0-9]+m$", g.Text("Canvas/GamePlayMenu/Distance"));
 		Play.Run(20, () => Time.timeScale == 1);
-		Assert.True(Play.Hero().GetComponent<Rigidbody2D>().velocity.y > 0);
+		Assert.True(Program.Hero().GetComponent<Rigidbody2D>().velocity.y > 0);
 		Play.Run(3);
 		Assert.Equal("Play", g.gc.GameState);
 		Assert.False(g.Find("Canvas/GamePlayMenu/Instructions").activeSelf);
@@ -62,7 +62,7 @@ public class RunTests
 		Assert.Equal(new[] { 6, 16 }, specialsAt);
 		Assert.InRange(eventsAt[0], 15, 25.1f);
 		Assert.InRange(eventsAt[1] - eventsAt[0], 8, 16.1f);
-		Assert.Equal(5, Play.Roofs().Count);
+		Assert.Equal(5, Program.Roofs().Count);
 	}
 
 	[Fact]
@@ -93,9 +93,9 @@ public class RunTests
 		Assert.True(g.Find("Canvas/MainMenu/Main_Menu/ModeButton/OnIndicator").GetComponent<UnityEngine.UI.Image>().enabled);
 		g.mc.showGamePlay();
 		Engine.Frame();
-		Assert.Equal(35, Play.Hero().GetComponent<wsPlatformCharacter>().maxSpeed);
+		Assert.Equal(35, Program.Hero().GetComponent<wsPlatformCharacter>().maxSpeed);
 		Assert.True(g.gc.modeUI.gameObject.activeSelf);
-		Play.Hero().transform.position = new Vector3(300, -36, 0);
+		Program.Hero().transform.position = new Vector3(300, -36, 0);
 		Engine.Run(1.2f);
 		Assert.Equal("GameOver", g.gc.GameState);
 		Assert.InRange(PlayerPrefs.GetInt("highScoreEasy"), 300, 310);
@@ -106,7 +106,7 @@ public class RunTests
 		Assert.False(g.Find("Canvas/MainMenu/Main_Menu/ModeButton/OnIndicator").GetComponent<UnityEngine.UI.Image>().enabled);
 		g.mc.showGamePlay();
 		Engine.Frame();
-		Assert.Equal(25, Play.Hero().GetComponent<wsPlatformCharacter>().maxSpeed);
+		Assert.Equal(25, Program.Hero().GetComponent<wsPlatformCharacter>().maxSpeed);
 		Assert.False(g.gc.modeUI.gameObject.activeSelf);
 	}
 
@@ -117,7 +117,7 @@ public class RunTests
 		g.mc.showGamePlay();
 		Engine.Frame();
 		g.Printed();
-		Play.Hero().transform.position = new Vector3(0, -36, 0);
+		Program.Hero().transform.position = new Vector3(0, -36, 0);
 		Engine.Frame();
 		Assert.Equal("Ending", g.gc.GameState);
 		Assert.Contains("sound: falling", g.Printed());
