@@ -108,7 +108,7 @@ public static class Scene
 		GameObject camera = new GameObject("Main Camera");
 		camera.tag = "MainCamera";
 		camera.transform.position = new Vector3(0, 2, -40);
-		camera.AddComponent<Camera>();
+		camera.AddComponent<Camera>().backgroundColor = new Color(204f / 255f, 231f / 255f, 1, 1);
 		camera.AddComponent<wsCameraFollow>();
 		camera.AddComponent<CameraShake>();
 		ParallaxLayers parallax = camera.AddComponent<ParallaxLayers>();
