@@ -196,6 +196,7 @@ public class GameController : MonoBehaviour
             if (player.transform.position.y < -35)
             {
                 AudioSource.PlayClipAtPoint(player.GetComponent<wsPlatformCharacter>().fallingSound, Vector3.zero);
+                fallen = true;
                 EndGame();
             }
 
@@ -356,6 +357,8 @@ public class GameController : MonoBehaviour
             Vector3.left * platform.GetComponentInChildren<BoxCollider2D>().bounds.extents.x + Vector3.right * 0.5f;
 
         reviveTimer = 3.0f;
+        endGameDelay = 1.0f;
+        fallen = false;
         GameState = "Reviving";
     }
 
