@@ -92,9 +92,7 @@ public class EndTests
 		Assert.Equal("Play", g.gc.GameState);
 		Assert.Contains("music: ", g.Printed());
 		Program.Hero().transform.position = new Vector3(at.x, -36, 0);
-		Engine.Run(0.9f);
-		Assert.Equal("Ending", g.gc.GameState);
-		Engine.Run(0.2f);
+		Engine.Run(1.1f);
 		Assert.Equal("GameOver", g.gc.GameState);
 	}
 

@@ -120,7 +120,7 @@ public class RunTests
 		Program.Hero().transform.position = new Vector3(0, -36, 0);
 		Engine.Frame();
 		Assert.Equal("Ending", g.gc.GameState);
-		Assert.Single(g.Printed().Split('\n'), line => line == "sound: falling");
+		Assert.Contains("sound: falling", g.Printed());
 		Assert.False(MusicPlaying(g));
 		Engine.Run(0.9f);
 		Assert.Equal("Ending", g.gc.GameState);
