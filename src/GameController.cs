@@ -628,7 +628,7 @@ public class GameController : MonoBehaviour
 
     void DoRandomEvent()
     {
-        GameObject game = Instantiate<GameObject>(randomEvents[Random.Range(0, randomEvents.Length)]);
+        Instantiate<GameObject>(randomEvents[Random.Range(0, randomEvents.Length)]);
     }
 
     IEnumerator PlayHeroSound()

@@ -158,10 +158,8 @@ public class MenuController : MonoBehaviour
 			if (!PlayerPrefs.HasKey ("lastBonusGemTime")) {
 				gemMenu.transform.FindChild("BonusGemButton/TimeRemainingText").GetComponent<Text>().text="FREE NOW!";
 			} else {
-				long temp = Convert.ToInt64(PlayerPrefs.GetString("lastBonusGemTime"));
-
-			    //Convert the old time from binary to a DataTime variable
-			    DateTime oldDate = DateTime.FromBinary(temp);
+			    //Convert the old time from binary to a DateTime variable
+			    DateTime oldDate = DateTime.FromBinary(Convert.ToInt64(PlayerPrefs.GetString("lastBonusGemTime")));
 			    //Use the Subtract method and store the result as a timespan variable
 			    TimeSpan difference = DateTime.Now.Subtract(oldDate);
 
@@ -196,7 +194,7 @@ public class MenuController : MonoBehaviour
 			if (gc.GameState=="Main Menu"){
 				AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"); 
 				AndroidJavaObject currentActivity = jc.GetStatic<AndroidJavaObject>("currentActivity"); 
-				bool move = currentActivity.Call<bool>("moveTaskToBack", true);
+				currentActivity.Call<bool>("moveTaskToBack", true);
 			}
 			if (gc.GameState=="GameOver"){
 				showMainMenu();
@@ -210,7 +208,7 @@ public class MenuController : MonoBehaviour
 						heroSelectFingerPos=Input.GetTouch(0).position;
 						heroSelectPanelOrigPos=heroSelectPanel.transform.position.x;
 					} 
-					float screenprct=((float)(heroSelectFingerPos.x-Input.GetTouch(0).position.x)/(float)Screen.width)*20.0F;
+					float screenprct=((heroSelectFingerPos.x-Input.GetTouch(0).position.x)/Screen.width)*20.0F;
 					heroSelectPanel.transform.position = new Vector3(heroSelectPanelOrigPos-screenprct, heroSelectPanel.transform.position.y, heroSelectPanel.transform.position.z);
 	
 					SwipingCharacters();
@@ -718,10 +716,8 @@ public class MenuController : MonoBehaviour
 			AudioSource.PlayClipAtPoint(unlockSound, Vector3.zero);
 			gc.googleAnalytics.LogEvent ("Free Gem", "Button Hit", "Success", 1L);
 		} else {
-			long temp = Convert.ToInt64(PlayerPrefs.GetString("lastBonusGemTime"));
-			
-			//Convert the old time from binary to a DataTime variable
-			DateTime oldDate = DateTime.FromBinary(temp);
+			//Convert the old time from binary to a DateTime variable
+			DateTime oldDate = DateTime.FromBinary(Convert.ToInt64(PlayerPrefs.GetString("lastBonusGemTime")));
 			//Use the Subtract method and store the result as a timespan variable
 			TimeSpan difference = DateTime.Now.Subtract(oldDate);
 			
