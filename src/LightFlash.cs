@@ -8,7 +8,7 @@ public class LightFlash : MonoBehaviour
 	public int flashCount = 3;
 
 	float flashDuration;
-	bool finshedFlashing;
+	bool finishedFlashing;
 	float origIntensity;
 	int flashTimes;
 
@@ -18,7 +18,7 @@ public class LightFlash : MonoBehaviour
 		flashTimes = 0;
 		flashDuration = 0.3f;
 
-		finshedFlashing = false;
+		finishedFlashing = false;
 
 		// Needs a scene object named exactly "Directional Light" with a Light component.
 		directionalLight = GameObject.Find("Directional Light").GetComponent<Light>();
@@ -30,7 +30,7 @@ public class LightFlash : MonoBehaviour
 	void Update()
 	{
 
-		if (finshedFlashing)
+		if (finishedFlashing)
 			return;
 
 		// A step ends once the 0.3 s timer goes below zero; each flash is one bright step plus one
@@ -53,7 +53,7 @@ public class LightFlash : MonoBehaviour
 			flashDuration = 0.3f;
 
 			if (flashTimes >= flashCount)
-				finshedFlashing = true;
+				finishedFlashing = true;
 		}
 		else
 		{
