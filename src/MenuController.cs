@@ -262,7 +262,7 @@ public class MenuController : MonoBehaviour
 		heroSelectPanel.transform.position=new Vector3(0F,1.0F,-33F);
 		int thisCharCount=0;
 		foreach (GameObject character in gc.characters) {
-			selectedCharacterObj = Instantiate(gc.characters[thisCharCount], (new Vector3(thisCharCount*5,1,-33)), Quaternion.identity) as GameObject;
+			selectedCharacterObj = Instantiate(character, (new Vector3(thisCharCount*5,1,-33)), Quaternion.identity) as GameObject;
 			selectedCharacterObj.GetComponent<wsPlatformCharacter>().enabled=false;
 			selectedCharacterObj.GetComponent<wsPlatformCharacter>().modelTransform.GetComponent<Animator>().SetBool("Grounded",true);
 			selectedCharacterObj.transform.Rotate(0,45,0);
@@ -271,8 +271,8 @@ public class MenuController : MonoBehaviour
 		}
 
 		int thisSpecialCharCount=0;
-		foreach (GameObject Schara in gc.specialCharacters) {
-			selectedCharacterObj = Instantiate(gc.specialCharacters[thisSpecialCharCount], (new Vector3(thisCharCount*5+thisSpecialCharCount*5,1,-33)), Quaternion.identity) as GameObject;
+		foreach (GameObject specialCharacter in gc.specialCharacters) {
+			selectedCharacterObj = Instantiate(specialCharacter, (new Vector3(thisCharCount*5+thisSpecialCharCount*5,1,-33)), Quaternion.identity) as GameObject;
 			selectedCharacterObj.GetComponent<wsPlatformCharacter>().enabled=false;
 			selectedCharacterObj.GetComponent<wsPlatformCharacter>().modelTransform.GetComponent<Animator>().SetBool("Grounded",true);
 			selectedCharacterObj.transform.Rotate(0,45,0);
@@ -303,8 +303,8 @@ public class MenuController : MonoBehaviour
 	}
 
 	void HighLightChar() {
-		foreach (Transform Schar in heroSelectPanel.transform) {
-			Schar.localPosition = new Vector3(Schar.localPosition.x,Schar.localPosition.y,2F);
+		foreach (Transform hero in heroSelectPanel.transform) {
+			hero.localPosition = new Vector3(hero.localPosition.x,hero.localPosition.y,2F);
 		}
 		heroSelectPanel.transform.GetChild(selectedCharacter).localPosition=new Vector3(heroSelectPanel.transform.GetChild(selectedCharacter).localPosition.x,heroSelectPanel.transform.GetChild(selectedCharacter).localPosition.y,0F);
 		heroSelectPanel.transform.position=new Vector3(-5.0F*selectedCharacter,heroSelectPanel.transform.position.y,heroSelectPanel.transform.position.z);
@@ -385,8 +385,8 @@ public class MenuController : MonoBehaviour
 	}
 
 	public void SelectCharacter() {
-		foreach (Transform Schar in heroSelectPanel.transform) {
-			Destroy(Schar.gameObject);
+		foreach (Transform hero in heroSelectPanel.transform) {
+			Destroy(hero.gameObject);
 		}
 		if (selectedCharacterObj) {
 			Destroy(selectedCharacterObj);
