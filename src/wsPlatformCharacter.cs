@@ -57,7 +57,7 @@ public class wsPlatformCharacter : MonoBehaviour
 
 	// MARK: - movement
 
-	public void move( Vector2 h, ButtonFlags flags )
+	public void move( Vector2 direction, ButtonFlags flags )
 	{
 		var feet = box.bounds;
 		var grounded = Physics2D.OverlapArea( new Vector2( feet.min.x + 0.05f, feet.min.y - 0.1f ), new Vector2( feet.max.x - 0.05f, feet.min.y - 0.01f ) ) != null;
@@ -76,7 +76,7 @@ public class wsPlatformCharacter : MonoBehaviour
 		var velocity = body.velocity;
 		steerLock -= Time.deltaTime;
 		if( steerLock <= 0 )
-			velocity.x = h.x * maxSpeed;
+			velocity.x = direction.x * maxSpeed;
 
 		if( ( flags & ( ButtonFlags.DashLeft | ButtonFlags.DashRight ) ) != 0 )
 		{

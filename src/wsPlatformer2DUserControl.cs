@@ -88,12 +88,12 @@ public class wsPlatformer2DUserControl : MonoBehaviour
 		}
 
 		// x is fixed at 1; only the vertical axis comes from input.
-		var h = new Vector2( 1, Input.GetAxis( "Vertical" ) );
+		var direction = new Vector2( 1, Input.GetAxis( "Vertical" ) );
 
-		if( h.y < 0 )
+		if( direction.y < 0 )
 			buttonFlags |= ButtonFlags.Crouch;
 
-		character.move( h, buttonFlags );
+		character.move( direction, buttonFlags );
 		// Cleared after each move so every press is sent once.
 		buttonFlags = 0;
 	}
