@@ -95,7 +95,7 @@ namespace UnityEngine
 		// The first solid box that overlaps the area between two corners.
 		public static Collider2D OverlapArea(Vector2 pointA, Vector2 pointB)
 		{
-			Bounds area = new Bounds((Vector3)((pointA + pointB) * 0.5f), new Vector3(Mathf.Abs(pointA.x - pointB.x), Mathf.Abs(pointA.y - pointB.y), 0));
+			Bounds area = new Bounds((pointA + pointB) * 0.5f, new Vector3(Mathf.Abs(pointA.x - pointB.x), Mathf.Abs(pointA.y - pointB.y), 0));
 			foreach (BoxCollider2D box in Live<BoxCollider2D>())
 			{
 				Vector3 o = box.bounds.Overlap(area);
