@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// The jobs of a run, through the example's scene.
+// A run: the rooftops, scoring, random events, easy mode and a fall, through the example's scene.
 public class RunTests
 {
 	static bool MusicPlaying(Game g)
